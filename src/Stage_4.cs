@@ -1,0 +1,39 @@
+using UnityEngine;
+
+using DG.Tweening;
+
+public class Stage_4 : Stage
+{
+    /// <summary>
+    /// Same x-flip layout, with the moving target placed at (-450, 680).
+    /// </summary>
+    public override void StandbyGame()
+    {
+        GameObject moveobj = transform.Find("ObjTarget_M").gameObject;
+        moveobj.GetComponent<RectTransform>().anchoredPosition = new Vector3(-450, 680,0);
+        moveobj.GetComponent<RectTransform>().rotation = Quaternion.Euler(new Vector3(90, 0, 0));
+        moveobj.GetComponent<RectTransform>().DORotate(new Vector3(0, 0, 0), 0.8f).OnComplete(() => {
+            // Slides to local X 300 and back, 3 s each way, starting only after the flip-in ends.
+            moveobj.GetComponent<RectTransform>().DOLocalMoveX(300, 3f).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
+        });
+        moveobj.SetActive(true);
+
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject obj = transform.Find("ObjTarget_" + i).gameObject;
+            obj.GetComponent<RectTransform>().rotation = Quaternion.Euler(90, 0, 0);
+            obj.GetComponent<RectTransform>().DORotate(new Vector3(0, 0, 0), 0.8f);
+            obj.SetActive(true);
+        }
+    }
+    /// <summary>
+    /// Turns the hit target edge-on about x in 0.1 s, then deactivates it.
+    /// </summary>
+    public override void HitTarget(string strname)
+    {
+        GameObject objtarget = transform.Find(strname).gameObject;
+        objtarget.GetComponent<RectTransform>().DORotate(new Vector3(90,0,0), 0.1f).OnComplete(() => {
+                objtarget.SetActive(false);
+        });
+    }
+}
