@@ -161,6 +161,7 @@ public class Game_Mgr : MonoBehaviour
         }
 
         // 5분 동안 터치 안되면 강제종료
+        f5Timer += Time.deltaTime;
         if (f5Timer >= 300)
         {
             // 게임 종료

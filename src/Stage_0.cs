@@ -21,6 +21,7 @@ public class Stage_0 : Stage
             moveobj.GetComponent<RectTransform>().DOLocalMoveY(10, 4).SetEase(Ease.InOutQuad).SetLoops(-1,LoopType.Yoyo);
         });
         moveobj.SetActive(true);
+        ObjTarget[4] = moveobj;
 
         // Targets start edge-on (y = 90) and rotate to y = 0; target 0 faces z = 90, the rest z =
         // -90.
@@ -39,6 +40,7 @@ public class Stage_0 : Stage
             Vector3 to = new Vector3(0, 0, ro.z);
             obj.GetComponent<RectTransform>().DORotate(to, 0.8f);
             obj.SetActive(true);
+            ObjTarget[i] = obj;
         }
     }
     /// <summary>

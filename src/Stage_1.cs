@@ -19,6 +19,7 @@ public class Stage_1 : Stage
 
         });
         moveobj.SetActive(true);
+        ObjTarget[4] = moveobj;
 
         for (int i = 0; i < 4; i++)
         {
@@ -37,7 +38,7 @@ public class Stage_1 : Stage
             Vector3 to = new Vector3(0, 0, ro.z);
             obj.GetComponent<RectTransform>().DORotate(to, 0.8f);
             obj.SetActive(true);
-            // Keeps each fixed target in the base class array; only this stage fills it.
+            // Keeps each fixed target in the base class array.
             ObjTarget[i] = obj;
         }
     }

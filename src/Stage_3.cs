@@ -19,6 +19,7 @@ public class Stage_3 : Stage
 
         });
         moveobj.SetActive(true);
+        ObjTarget[4] = moveobj;
 
         for (int i = 0; i < 4; i++)
         {
@@ -26,6 +27,7 @@ public class Stage_3 : Stage
             obj.GetComponent<RectTransform>().rotation = Quaternion.Euler(90, 0, 0);
             obj.GetComponent<RectTransform>().DORotate(new Vector3(0, 0, 0), 0.8f);
             obj.SetActive(true);
+            ObjTarget[i] = obj;
         }
     }
     /// <summary>

@@ -17,6 +17,7 @@ public class Stage_4 : Stage
             moveobj.GetComponent<RectTransform>().DOLocalMoveX(300, 3f).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
         });
         moveobj.SetActive(true);
+        ObjTarget[4] = moveobj;
 
         for (int i = 0; i < 4; i++)
         {
@@ -24,6 +25,7 @@ public class Stage_4 : Stage
             obj.GetComponent<RectTransform>().rotation = Quaternion.Euler(90, 0, 0);
             obj.GetComponent<RectTransform>().DORotate(new Vector3(0, 0, 0), 0.8f);
             obj.SetActive(true);
+            ObjTarget[i] = obj;
         }
     }
     /// <summary>

@@ -20,8 +20,7 @@ public class Warning : SingletonA<Warning>
         {
             return;
         }
-        // This local shadows the field, so m_strWarningType on the instance is never set.
-        string m_strWarningType = Config.Instance.GetValueString("warningtype");
+        m_strWarningType = Config.Instance.GetValueString("warningtype");
         m_json = MHFileManager.ReadSensorConfig(m_strWarningType);
         // Logged as an error, so the load shows up even in builds that filter out plain logs.
         UnityEngine.Debug.LogError(string.Format("{0} Load...", m_strWarningType));
@@ -33,12 +32,11 @@ public class Warning : SingletonA<Warning>
     }
 
     /// <summary>
-    /// Saves under "config", the same name Config.Save uses, not under the warning file it was read
-    /// from.
+    /// Saves back under the warning file it was read from.
     /// </summary>
     public void Save()
     {
-        MHFileManager.Write("config",m_json);
+        MHFileManager.Write(m_strWarningType,m_json);
     }
 
     public int GetValueInt(string key)

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NativeInternaluart : Singleton<NativeInternaluart>
+{
+    public void FullScreenCheck()
+    {
+        if (Screen.fullScreen == false)
+        {
+            Screen.fullScreen = true;
+        }
+    }
+}
