@@ -80,12 +80,13 @@ public static class Program
         }
     }
 
-    // One frame: the next queued input, then the player loop.
-    public static void Step()
+    // One frame: the next queued input, then the player loop. True while frames are queued.
+    public static bool Step()
     {
         if (s_queueFrame.Count > 0)
             s_queueFrame.Dequeue()?.Invoke();
         Player.Frame(FRAME);
+        return s_queueFrame.Count > 0;
     }
 
     static void Show(Transform transform)

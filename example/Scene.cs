@@ -130,12 +130,12 @@ public static class Scene
                 case 3: stage.AddComponent<Stage_3>(); break;
                 case 4: stage.AddComponent<Stage_4>(); break;
             }
-            float[] positions = { -300, 250, 300, 250, -300, -450, 300, -450, 0, 0 };
+            float[] positions = { -420, 250, 420, 250, -420, -450, 420, -450, 0, 0 };
             for (int i = 0; i < 5; i++)
             {
-                GameObject target = Create(i < 4 ? "ObjTarget_" + i : "ObjTarget_M", stage.transform, positions[i * 2], positions[i * 2 + 1], 240, 240);
-                Button("Target0", target.transform, 0, 0, 240, 240);
-                Button("Target1", target.transform, 0, 0, 150, 150);
+                GameObject target = Create(i < 4 ? "ObjTarget_" + i : "ObjTarget_M", stage.transform, positions[i * 2], positions[i * 2 + 1], 200, 200);
+                Button("Target0", target.transform, 0, 0, 200, 200);
+                Button("Target1", target.transform, 0, 0, 130, 130);
                 Button("Target2", target.transform, 0, 0, 60, 60);
             }
             Button("Obj_Bonus", stage.transform, 0, -800, 100, 100);

@@ -38,7 +38,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || (field.IsPublic == false && type.Assembly != typeof(Object).Assembly))
+                    if (field.IsDefined(typeof(NonSerializedAttribute), false) || (field.IsPublic == false && type.Assembly != typeof(Object).Assembly))
                         continue;
                     object value = field.GetValue(source);
                     Object reference = value as Object;
