@@ -550,6 +550,7 @@ namespace UnityEngine
             s_listRoot.Clear();
             Input.s_setDown.Clear();
             Input.s_setUp.Clear();
+            Input.mousePosition = Vector3.zero;
             bQuit = false;
         }
 
