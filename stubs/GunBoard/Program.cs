@@ -37,8 +37,9 @@ public static class Program
                 if (words.Length == 2 && double.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
                     && double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                 {
-                    x = x * ppX + (double)offset[0];
-                    y = y * ppY + (double)offset[1];
+                    // The screen's offset is from the frame's left and top edges.
+                    x = (double)offset[0] + x * ppX;
+                    y = h - (double)offset[1] - (1920 - y) * ppY;
                     double[] distances = { Math.Sqrt(x * x + y * y), Math.Sqrt(x * x + (h - y) * (h - y)),
                         Math.Sqrt((w - x) * (w - x) + (h - y) * (h - y)), Math.Sqrt((w - x) * (w - x) + y * y) };
                     double nearest = Math.Min(Math.Min(distances[0], distances[1]), Math.Min(distances[2], distances[3]));
