@@ -57,7 +57,7 @@ public class SerialTests : IDisposable
         Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
         board::Program.Main(new[] { m_strBoard, m_strConfig });
         Console.SetIn(input);
-        Thread.Sleep(100);
+        Thread.Sleep(300);
         World.Run(0.1f);
     }
 
