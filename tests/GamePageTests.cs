@@ -3,8 +3,6 @@ using Xunit;
 
 public class GamePageTests
 {
-    static readonly string[] Targets = { "ObjTarget_0", "ObjTarget_1", "ObjTarget_2", "ObjTarget_3", "ObjTarget_M" };
-
     [Fact]
     public void TitleStartSlidesInTheGamePageAndMissesLeaveAFadingMark()
     {
@@ -109,7 +107,7 @@ public class GamePageTests
         {
             Stage stage = World.CurrentStage();
             Assert.Equal("Stage_" + n, stage.GetType().Name);
-            foreach (string strTarget in Targets)
+            foreach (string strTarget in World.Targets)
                 World.Shoot(World.ScreenOf(World.Ring(stage, strTarget, "Target2")));
             Assert.Equal(n + 1, page.nCurrentStage);
             if (n < 4)

@@ -32,8 +32,7 @@ public class StageTests
             Vector3 back = move.localPosition - start;
             Assert.True(System.Math.Abs(back.x) < 1f && System.Math.Abs(back.y) < 1f, "Stage_" + n + " " + move.localPosition);
 
-            string[] names = { "ObjTarget_0", "ObjTarget_1", "ObjTarget_2", "ObjTarget_3", "ObjTarget_M" };
-            foreach (string strName in names)
+            foreach (string strName in World.Targets)
             {
                 Assert.False(stage.IsFinish());
                 stage.HitTarget(strName);

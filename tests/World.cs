@@ -29,6 +29,8 @@ static class World
         Do("click 540 760", "wait 4");
     }
 
+    public static readonly string[] Targets = { "ObjTarget_0", "ObjTarget_1", "ObjTarget_2", "ObjTarget_3", "ObjTarget_M" };
+
     public static Stage CurrentStage()
     {
         Transform page = Game_Mgr.Instance.Page2.transform;
