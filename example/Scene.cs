@@ -115,8 +115,8 @@ public static class Scene
         gameMgr.img_Cursor = cursor;
     }
 
-    // Stage_0..4: four fixed targets and the moving one, each with three rings from the largest
-    // to the bull, and a bonus; and the bullet mark.
+    // Stage_0..4: four fixed targets and the moving one (anchored at the stage's bottom centre),
+    // each with three rings from the largest to the bull, and a bonus; and the bullet mark.
     static void BuildPrefabs()
     {
         for (int n = 0; n < 5; n++)
@@ -134,6 +134,8 @@ public static class Scene
             for (int i = 0; i < 5; i++)
             {
                 GameObject target = Create(i < 4 ? "ObjTarget_" + i : "ObjTarget_M", stage.transform, positions[i * 2], positions[i * 2 + 1], 200, 200);
+                if (i == 4)
+                    target.GetComponent<RectTransform>().anchorMin = target.GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 0f);
                 Button("Target0", target.transform, 0, 0, 200, 200);
                 Button("Target1", target.transform, 0, 0, 130, 130);
                 Button("Target2", target.transform, 0, 0, 60, 60);

@@ -282,11 +282,24 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+
+        // The anchors' point in the parent's rect, from the parent's centre.
+        Vector2 anchorPoint
+        {
+            get
+            {
+                RectTransform parentRect = m_parent as RectTransform;
+                Vector2 size = parentRect == null ? Vector2.zero : parentRect.sizeDelta;
+                return new Vector2(((anchorMin.x + anchorMax.x) * 0.5f - 0.5f) * size.x, ((anchorMin.y + anchorMax.y) * 0.5f - 0.5f) * size.y);
+            }
+        }
 
         public Vector2 anchoredPosition
         {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+            get { return new Vector2(localPosition.x - anchorPoint.x, localPosition.y - anchorPoint.y); }
+            set { localPosition = new Vector3(value.x + anchorPoint.x, value.y + anchorPoint.y, localPosition.z); }
         }
     }
 

@@ -15,6 +15,11 @@ public class StageTests
             GameObject obj = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Stage_" + n));
             Stage stage = obj.GetComponent<Stage>();
             stage.StandbyGame();
+            foreach (string strName in World.Targets)
+            {
+                Vector3 screen = World.ScreenOf(stage.transform.Find(strName));
+                Assert.True(screen.x >= 0f && screen.x <= 1080f && screen.y >= 0f && screen.y <= 1920f, "Stage_" + n + " " + strName + " " + screen);
+            }
             World.Run(0.85f);
             Transform move = stage.transform.Find("ObjTarget_M");
             for (int i = 0; i < 4; i++)
