@@ -1010,9 +1010,6 @@ public class FMath : SingletonA<FMath>
         double _nBufferW = _sw / _pp;
         double _nBufferH = _sh / _pp;
 
-        double x = _sw * Math.Round(a[0]) / _nBufferW;
-        double y = _sh * Math.Round(a[1]) / _nBufferH;
-
         double _offsetX;
         double _offsetY;
 
@@ -1044,6 +1041,9 @@ public class FMath : SingletonA<FMath>
             _offsetX = SingletonA<Config>.Instance.GetValueDouble("offset_1", 0);
             _offsetY = SingletonA<Config>.Instance.GetValueDouble("offset_1", 1);
             }
+
+        double x = _sw * Math.Round(a[0]) / _nBufferW;
+        double y = _sh * Math.Round(a[1]) / _nBufferH;
 
         x += _offsetX;
         y += _offsetY;

@@ -165,16 +165,15 @@ public class ObjFly : MonoBehaviour {
         {
             ftimeFlyani += Time.deltaTime;
 
-            // Frames advance once 0.03 s has gathered, and the timer only resets on wraparound, so
-            // after the first frame it steps one sprite per Update until the loop restarts.
+            // Frames advance once 0.03 s has gathered, and the timer resets with each step.
             if (ftimeFlyani >= 0.03f)
             {
                 nFlysprid++;
+                ftimeFlyani = 0.0f;
 
                 if (nFlysprid >= sprFlyAni.Length)
                 {
                     nFlysprid = 0;
-                    ftimeFlyani = 0.0f;
                 }
 
                 this.GetComponent<Image>().sprite = sprFlyAni[nFlysprid];

@@ -26,6 +26,8 @@ public class Page_1 : MonoBehaviour
 
     public void StartPage()
     {
+        Destroy(obj_BG);
+
         this.gameObject.SetActive(true);
 
         ClearBulletMark();
@@ -76,6 +78,7 @@ public class Page_1 : MonoBehaviour
         GameObject tempobj = Instantiate(Resources.Load("Prefabs/BulletMark")) as GameObject;
         tempobj.transform.SetParent(this.gameObject.transform);
         tempobj.GetComponent<BulletMark>().ShowBulletMark(worldpos);
+        list_BulletMark.Add(tempobj);
         tempobj.GetComponent<Image>().DOFade(0.0f, 1.0f).SetEase(Ease.Linear).OnComplete(delegate
         {
             Destroy(tempobj);

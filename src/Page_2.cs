@@ -334,6 +334,7 @@ public class Page_2 : MonoBehaviour
                 GameObject bulletmarkobj = (GameObject)Instantiate(Resources.Load("Prefabs/BulletMark"));
                 bulletmarkobj.transform.SetParent(this.gameObject.transform);
                 bulletmarkobj.GetComponent<BulletMark>().ShowBulletMark(worldpos);
+                list_BulletMark.Add(bulletmarkobj);
                 bulletmarkobj.GetComponent<Image>().DOFade(0f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                 {
 
@@ -361,6 +362,7 @@ public class Page_2 : MonoBehaviour
                 GameObject bulletmarkobj = (GameObject)Instantiate(Resources.Load("Prefabs/BulletMark"));
                 bulletmarkobj.transform.SetParent(this.gameObject.transform);
                 bulletmarkobj.GetComponent<BulletMark>().ShowBulletMark(worldpos);
+                list_BulletMark.Add(bulletmarkobj);
                 // On a target hit the mark fades almost at once (0.02 s), so it does not linger on
                 // the target.
                 bulletmarkobj.GetComponent<Image>().DOFade(0f, 0.02f).SetEase(Ease.Linear).OnComplete(() =>
@@ -432,6 +434,7 @@ public class Page_2 : MonoBehaviour
                 GameObject bulletmarkobj = (GameObject)Instantiate(Resources.Load("Prefabs/BulletMark"));
                 bulletmarkobj.transform.SetParent(this.gameObject.transform);
                 bulletmarkobj.GetComponent<BulletMark>().ShowBulletMark(worldpos);
+                list_BulletMark.Add(bulletmarkobj);
                 bulletmarkobj.GetComponent<Image>().DOFade(0f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                 {
 
@@ -464,6 +467,8 @@ public class Page_2 : MonoBehaviour
 
             SoundMgr.Instance.Play_UIsound(SoundMgr.eUI_SOUND.eUI_SOUND_BTN);
 
+            if (isPlaying == false)
+                return;
 
             Endgame(false);
         }
@@ -486,9 +491,8 @@ public class Page_2 : MonoBehaviour
         txt_Hit.text = this.nHitCount.ToString();
         txt_Miss.text = this.nMissCount.ToString();
 
-        // The game ends at 50 shots or after the last stage. This check runs on every click,
-        // including after a result is already shown.
-        if (nTotalCount >= 50 || nCurrentStage > 4)
+        // The game ends at 50 shots or after the last stage, once; a result already shown stays.
+        if ((nTotalCount >= 50 || nCurrentStage > 4) && Txt_Result.gameObject.activeSelf == false)
         {
             Endgame(true);
         }

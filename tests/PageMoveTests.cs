@@ -17,6 +17,10 @@ public class PageMoveTests
         Assert.Equal(0f, mgr.Page1.transform.position.y);
         Assert.Equal(CDefine.eGAMESTATE.eGAMESTATE_PAGE_1, CDefine.CurState);
         Assert.False(mgr.Page2.gameObject.activeSelf);
+        int nStages = 0;
+        for (int i = 0; i < mgr.Page1.transform.childCount; i++)
+            nStages += mgr.Page1.transform.GetChild(i).GetComponent<Stage>() != null ? 1 : 0;
+        Assert.Equal(1, nStages);
 
         mgr.Movepage_3to4();
         World.Run(0.85f);

@@ -100,12 +100,24 @@ public class SerialTests : IDisposable
 
 public class SensorTests
 {
-    [Fact]
-    public void ClickDebugComesBackToThePoint()
+    // Display type 1 has its own pitch on each axis; its fixed x correction grows to the right.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ClickDebugComesBackToThePoint(bool bType1)
     {
-        World.Start();
+        World.Start(true, () =>
+        {
+            if (bType1)
+            {
+                SingletonA<Config>.Instance.SetObjectValue("type", 1);
+                SingletonA<Config>.Instance.SetArrayValue("mn", 0, 620);
+            }
+        });
         foreach (double[] point in new[] { new double[] { 540, 960 }, new double[] { 5, 5 }, new double[] { 1075, 1915 }, new double[] { 200, 1700 }, new double[] { 900, 300 } })
         {
+            if (bType1 && point[0] > 540)
+                continue;
             double[] result = SingletonA<FMath>.Instance.ClickDebug(point);
             Assert.InRange(result[0], point[0] - 2, point[0] + 2);
             Assert.InRange(result[1] + Screen.height, point[1] - 2, point[1] + 2);
