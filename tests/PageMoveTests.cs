@@ -8,6 +8,8 @@ public class PageMoveTests
     {
         World.StartGame();
         Game_Mgr mgr = Game_Mgr.Instance;
+        Transform oldBG = mgr.Page1.transform.GetChild(0);
+        Assert.NotNull(oldBG.GetComponent<Stage>());
         mgr.Movepage_2to1();
         Assert.Equal(CDefine.eGAMESTATE.eGAMESTATE_WAITING, CDefine.CurState);
         Assert.Equal(1980f, mgr.Page1.GetComponent<RectTransform>().anchoredPosition.y);
@@ -17,10 +19,7 @@ public class PageMoveTests
         Assert.Equal(0f, mgr.Page1.transform.position.y);
         Assert.Equal(CDefine.eGAMESTATE.eGAMESTATE_PAGE_1, CDefine.CurState);
         Assert.False(mgr.Page2.gameObject.activeSelf);
-        int nStages = 0;
-        for (int i = 0; i < mgr.Page1.transform.childCount; i++)
-            nStages += mgr.Page1.transform.GetChild(i).GetComponent<Stage>() != null ? 1 : 0;
-        Assert.Equal(1, nStages);
+        Assert.True(oldBG == null);
 
         mgr.Movepage_3to4();
         World.Run(0.85f);
