@@ -77,8 +77,7 @@ public class FMath : SingletonA<FMath>
         {
         var a = MathXY(info, _sdf, _sw, _sh, false);
 
-        var a2 = ConvertXY(a);
-        return a2;
+        return ConvertXY(a);
         }
 
     /// <summary>
@@ -140,13 +139,6 @@ public class FMath : SingletonA<FMath>
         double[] c = { up[2], up[3] };
         double[] d = { up[6], up[7] };
 
-
-        int[] pp = { ConvertPP(up[4], 0), ConvertPP(up[5], 1),
-                            ConvertPP(up[0], 0), ConvertPP(up[1], 1),
-                            ConvertPP(up[2], 0), ConvertPP(up[3], 1),
-                            ConvertPP(up[6], 0), ConvertPP(up[7], 1)
-                        };
-
         double ab = Distance(a, c);
         double bc = Distance(c, d);
         double cd = Distance(d, b);
@@ -176,13 +168,13 @@ public class FMath : SingletonA<FMath>
             double[] _dpp = { upp[6], upp[7] };
 
             double _ab = Distance(_app, _cpp);
-            double _cd = Distance(_cpp, _dpp);
-            double _cdd = Distance(_dpp, _bpp);
-            double _ab2 = Distance(_bpp, _app);
+            double _bc = Distance(_cpp, _dpp);
+            double _cd = Distance(_dpp, _bpp);
+            double _ad = Distance(_bpp, _app);
 
             // A shift is kept only if every side shrinks; the first pass that widens any side
             // stops the search and leaves the last accepted points.
-            if (_ab > ab || _cd > bc || _cdd > cd || _ab2 > ad)
+            if (_ab > ab || _bc > bc || _cd > cd || _ad > ad)
                 {
                 break;
                 }
@@ -191,9 +183,9 @@ public class FMath : SingletonA<FMath>
             b = _bpp;
             d = _dpp;
             ab = _ab;
-            bc = _cd;
-            cd = _cdd;
-            ad = _ab2;
+            bc = _bc;
+            cd = _cd;
+            ad = _ad;
             count++;
             add = 0.01 * (count + 1);
             }
@@ -213,17 +205,7 @@ public class FMath : SingletonA<FMath>
         sf.Append(string.Format("cd xy(mm) {0}, {1}", d[0], d[1]));
         WriteLog(sf.ToString());
 
-        int[] p =
-            {
-                ConvertPP(xx[0],0), ConvertPP(yy[0],1),
-                ConvertPP(xx[3],0), ConvertPP(yy[3],1),
-                ConvertPP(xx[1],0), ConvertPP(yy[1],1),
-                ConvertPP(xx[2],0), ConvertPP(yy[2],1)
-            };
-
-        double[] m_aa = FindPoint_A(xx, yy);
-
-        return m_aa;
+        return FindPoint_A(xx, yy);
         }
 
     /// <summary>
@@ -523,22 +505,16 @@ public class FMath : SingletonA<FMath>
 
     private double[] FindCircleCircleIntersections(double[] a, double p)
         {
-
-        double[] dd = a;
-        double _swp = this._swp;
-        double _shp = this._shp;
-        double nn = this._sw;
-        double nnn = this._sh;
-        double aa = (dd[0] * dd[0]);
-        double bb = (dd[1] * dd[1]);
-        double cc = (dd[2] * dd[2]);
-        double zz = (dd[3] * dd[3]);
+        double aa = (a[0] * a[0]);
+        double bb = (a[1] * a[1]);
+        double cc = (a[2] * a[2]);
+        double zz = (a[3] * a[3]);
 
         // This mutates the caller's array in place, but the squares above were taken before the
         // shift, so p never reaches aa, bb, cc or zz and the returned points do not depend on it.
-        for (int i = 0; i < dd.Length; i++)
+        for (int i = 0; i < a.Length; i++)
             {
-            dd[i] += p;
+            a[i] += p;
             }
 
         double x = 0;
@@ -550,7 +526,7 @@ public class FMath : SingletonA<FMath>
         // Two circles centred on the ends of the top edge meet where x = (r0^2 - r3^2 + W^2) /
         // (2W); for example W = 100, r0 = 60, r3 = 80 gives x = 18.
         double up = aa - zz + _swp;
-        x = nn * 2f;
+        x = _sw * 2f;
         y = up / x;
         // Math.Abs keeps the square root real when the radii do not meet, which turns a missing
         // intersection into a nearby point instead of NaN.
@@ -565,7 +541,7 @@ public class FMath : SingletonA<FMath>
         b1 = 0;
 
         double down = bb - cc + _swp;
-        x = nn * 2f;
+        x = _sw * 2f;
         y = down / x;
 
         b1 = Math.Sqrt(Math.Abs((bb - (y * y))));
@@ -573,7 +549,7 @@ public class FMath : SingletonA<FMath>
         h[2] = Math.Abs(y);
         // The second pair of circles shares the opposite edge, so its height is measured down from
         // the screen height.
-        h[3] = Math.Abs(nnn - b1);
+        h[3] = Math.Abs(_sh - b1);
 
         x = 0;
         y = 0;
@@ -584,7 +560,7 @@ public class FMath : SingletonA<FMath>
         // from the remaining leg.
         double left = aa - bb + _shp;
 
-        x = nnn * 2f;
+        x = _sh * 2f;
         y = left / x;
 
         a1 = Math.Sqrt(Math.Abs((aa - (y * y))));
@@ -596,12 +572,12 @@ public class FMath : SingletonA<FMath>
         a1 = 0;
         b1 = 0;
         double right = zz - cc + _shp;
-        x = nnn * 2f;
+        x = _sh * 2f;
         y = right / x;
         b1 = Math.Sqrt(Math.Abs((zz - (y * y))));
         // The right-hand pair measures x back from the screen width, so h[6] is the distance from
         // the right edge.
-        h[6] = Math.Abs(nn - b1);
+        h[6] = Math.Abs(_sw - b1);
         h[7] = Math.Abs(y);
 
         return h;
@@ -1022,11 +998,9 @@ public class FMath : SingletonA<FMath>
             // pitch set here.
             _pp = mn0 / 1080;
             _nBufferW = _sw / _pp;
-            var dd = SingletonA<Config>.Instance.GetValueDouble("offset_2", 0) / _pp;
 
             _pp = mn1 / 1920;
             _nBufferH = _sh / _pp;
-            var dd2 = SingletonA<Config>.Instance.GetValueDouble("offset_2", 1) / _pp;
 
             _offsetX = SingletonA<Config>.Instance.GetValueDouble("offset_2", 0);
             _offsetY = SingletonA<Config>.Instance.GetValueDouble("offset_2", 1);
@@ -1035,8 +1009,6 @@ public class FMath : SingletonA<FMath>
             {
             _nBufferW = _sw / _pp;
             _nBufferH = _sh / _pp;
-            var dd = SingletonA<Config>.Instance.GetValueDouble("offset_1", 0) / _pp;
-            var dd2 = SingletonA<Config>.Instance.GetValueDouble("offset_1", 1) / _pp;
 
             _offsetX = SingletonA<Config>.Instance.GetValueDouble("offset_1", 0);
             _offsetY = SingletonA<Config>.Instance.GetValueDouble("offset_1", 1);
