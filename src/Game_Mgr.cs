@@ -54,7 +54,7 @@ public class Game_Mgr : MonoBehaviour
 
     private void Awake()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.SetResolution(1080, 1920, true);
     }
 
@@ -353,7 +353,7 @@ public class Game_Mgr : MonoBehaviour
         int tMosize = SingletonA<Config>.Instance.GetValueInt("nMoSize");
 
         // 원하는 Object의 size
-        float taimsize = 32.0f / (float)tMosize;
+        float taimsize = 32.0f / tMosize;
         float tbuul = SingletonA<Config>.Instance.GetValueInt("shotpointsize") * 0.02f * taimsize;
 
         Bulletsize = new Vector3(tbuul, tbuul, tbuul);
@@ -396,16 +396,15 @@ public class Game_Mgr : MonoBehaviour
         // collider directly under worldpos, or an empty string when there is none.
         RaycastHit2D hit = Physics2D.Raycast(worldpos, Vector2.zero, 0f);
 
-        RaycastHit2D nHit = hit;
-        if (nHit.collider == null)
+        if (hit.collider == null)
         {
             Debug.Log("CLICK NULL");
             return "";
         }
         else
         {
-            Debug.Log("MOUSE CLICK OBJECT NAME : " + nHit.collider.gameObject.name);
-            return nHit.collider.gameObject.name;
+            Debug.Log("MOUSE CLICK OBJECT NAME : " + hit.collider.gameObject.name);
+            return hit.collider.gameObject.name;
         }
     }
 
@@ -413,17 +412,16 @@ public class Game_Mgr : MonoBehaviour
     {
         RaycastHit2D hit = Physics2D.Raycast(worldpos, Vector2.zero, 0f);
 
-        RaycastHit2D nHit = hit;
-        if (nHit.collider == null)
+        if (hit.collider == null)
         {
             Debug.Log("CLICK NULL");
             return "";
         }
         else
         {
-            Debug.Log("MOUSE CLICK OBJECT NAME : " + nHit.collider.gameObject.name);
+            Debug.Log("MOUSE CLICK OBJECT NAME : " + hit.collider.gameObject.name);
             // This assumes the hit collider has a parent; a root object would throw here.
-            return nHit.collider.gameObject.transform.parent.name;
+            return hit.collider.gameObject.transform.parent.name;
         }
     }
 
