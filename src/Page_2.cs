@@ -262,7 +262,7 @@ public class Page_2 : MonoBehaviour
 
         // Whole seconds, e.g. fGametime 7.456 gives 7, shown as "007". At 0 the final else shows
         // "000".
-        int t_temp =(int)Math.Truncate(1f * fGametime) / 1;
+        int t_temp =(int)Math.Truncate(fGametime);
         if (t_temp < 10 && t_temp > 0)
             strtemps = "00" + t_temp.ToString();
         else if (t_temp >= 10 && t_temp < 100)

@@ -44,7 +44,7 @@ public class SoundMgr : MonoBehaviour
         // The first instance becomes Instance, and any later one destroys its own GameObject.
         if (Instance == null)
         {
-            Instance = this as SoundMgr;
+            Instance = this;
 
             return;
         }
